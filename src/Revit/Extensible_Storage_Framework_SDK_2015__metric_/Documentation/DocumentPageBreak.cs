@@ -1,0 +1,6 @@
+namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
+{
+   public class DocumentPageBreak : DocumentElement
+   {
+   }
+}
