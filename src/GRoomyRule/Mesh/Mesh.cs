@@ -57,7 +57,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
 
             for (int i = 0; i < points.Count; i++)
             {
-                NodeType nt= contour.Contains(i) ? NodeType.Edge : NodeType.Inside;
+                NodeType nt= contour.Contains(i) ? NodeType.Main : NodeType.Internal;
                 result.AddNode(points[i], i, nt);
             }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Charts;
 
 namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
 {

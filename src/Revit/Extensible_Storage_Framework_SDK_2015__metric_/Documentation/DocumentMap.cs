@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Charts;
 using Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Properties;
 
 namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation

@@ -122,7 +122,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
         /// <param name="ed3">edge 3 - node3 - node 1</param>
         /// <param name="mesh">the relative mesh</param>
         /// <param name="add2Edges">if true, specify that this Tringle is added in the list of triangles in its edges objects</param>
-        public MeshTriangle(MeshNode node1, MeshNode node2, MeshNode node3, MeshEdge ed1, MeshEdge ed2, MeshEdge ed3, Mesh mesh, bool add2Edges)
+        public MeshTriangle(MeshNode node1, MeshNode node2, MeshNode node3, MeshEdge ed1, MeshEdge ed2, MeshEdge ed3, Mesh mesh, bool add2Edges = false)
         {
             this.Nodes = new MeshNode[3] { node1, node2, node3};
             this._Edges = new MeshEdge[3] {ed1, ed2, ed3 };
