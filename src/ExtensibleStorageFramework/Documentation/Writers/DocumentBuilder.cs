@@ -34,7 +34,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
       public static string GetTempPath(bool create = true)
       {
          string folder = GetWindowTemp();
-         folder += "\\ExtensibleStorageFrameworkDocument";
+         folder = Path.Combine(folder, "ExtensibleStorageFrameworkDocument");
          if (!Directory.Exists(folder))
          {
             if(create)
@@ -48,7 +48,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
       public static string GetUserTempPath(bool create = true)
       {
          string folder = GetWindowTemp();
-         folder += "\\ExtensibleStorageFrameworkDocumentUser";
+         folder = Path.Combine(folder, "ExtensibleStorageFrameworkDocumentUser");
          if (!Directory.Exists(folder))
          {
             if (create)
@@ -64,7 +64,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
          string folder = Environment.GetEnvironmentVariable("temp");
          if (!Directory.Exists(folder))
          {
-            folder = Path.GetFullPath(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "..\\Temp"));
+            folder = Path.GetFullPath(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "..", "Temp"));
             if(!Directory.Exists(folder))
             {
                Directory.CreateDirectory(folder);
@@ -121,7 +121,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
       {
          string folder = GetTempPath(); 
          Guid g = Guid.NewGuid();
-         folder += ("\\" + g + "." + GetExtension());
+         folder = Path.Combine(folder, g + "." + GetExtension());
          return folder;
       }
    }

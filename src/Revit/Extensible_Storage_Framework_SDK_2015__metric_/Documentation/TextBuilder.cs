@@ -75,7 +75,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
             AddFooter(document.Footer, detailLevel);
 
             // Return the path where the document has been saved.
-            return SaveDocument(path);
+            return SaveDocument(_RespectPageBreak ? _Pages.Last() : path);
         }
 
         public override List<string> BuildDocuments(Document document, Autodesk.Revit.DB.Document revitDocument, DetailLevel detailLevel = DetailLevel.Detail)
