@@ -115,6 +115,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                      {
                         subcol.Remove( subcol[0]);
                         Values.Remove(Values[0]);
+                        newvals.RemoveAt(0);
                      }
 
                   }
@@ -156,6 +157,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                      {
                         subcol.Remove(subcol[0]);
                         newvalssub.Remove(Values[0]);
+                        Values.RemoveAt(0);
 
                      }
                      else
