@@ -90,6 +90,37 @@ public class HtmlBuilderTests
     }
 
     [Fact]
+    public void PageBreaksSplitTheDocumentIntoWholePages()
+    {
+        var document = new Document { Title = "Report" };
+        document.Header.Elements.Add(new DocumentText("Opening words"));
+        new DocumentSection(null, document, "First");
+        document.Main.Elements.Add(new DocumentPageBreak());
+        new DocumentSection(null, document, "Second").Body.Elements.Add(Square());
+        document.Footer.Elements.Add(new DocumentText("Closing words"));
+
+        var pages = new MhtBuilder().BuildDocuments(document, RevitDocument).Select(File.ReadAllText).ToList();
+
+        Assert.Equal(2, pages.Count);
+        foreach (string page in pages)
+        {
+            Assert.Contains("<html ", page);
+            Assert.Contains("</html>", page);
+            Assert.Matches("<title>\\s*Report\\s*</title>", page);
+        }
+        Assert.Contains("Opening words", pages[0]);
+        Assert.Contains("First", pages[0]);
+        Assert.DoesNotContain("Second", pages[0]);
+        Assert.DoesNotContain("Closing words", pages[0]);
+        Assert.DoesNotContain("image/png", pages[0]);
+        Assert.DoesNotContain("Opening words", pages[1]);
+        Assert.DoesNotContain("First", pages[1]);
+        Assert.Contains("Second", pages[1]);
+        Assert.Contains("Closing words", pages[1]);
+        Assert.Contains("Content-Type: image/png", pages[1]);
+    }
+
+    [Fact]
     public void AnchorsTablesAndDetailLevelsDecideWhatIsWritten()
     {
         var document = new Document();
