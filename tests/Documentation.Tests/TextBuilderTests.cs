@@ -31,6 +31,10 @@ public class TextBuilderTests
         string path = Path.Combine(Path.GetTempPath(), "whole.txt");
         Assert.Equal(path, new TextBuilder().BuildDocument(TwoPages(), HtmlBuilderTests.RevitDocument, path, DetailLevel.Detail));
         Assert.Contains("Second", File.ReadAllText(path));
+
+        var marked = new Document();
+        marked.Main.Elements.Add(new DocumentText("Area m{^2}, @a {open", true));
+        Assert.Contains("Area m2, a \t", File.ReadAllText(new TextBuilder().BuildDocument(marked, HtmlBuilderTests.RevitDocument)));
     }
 
     [Fact]

@@ -23,7 +23,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                 text = text.Replace("&nbsp;", " ");
 
             int i = text.LastIndexOf('{');
-            while (i > 0)
+            while (i >= 0)
             {
                 int i2 = text.IndexOf('}', i);
                 if (i2 > i)
@@ -34,13 +34,16 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                     i = text.LastIndexOf('{');
                 }
                 else
+                {
                     text = text.Remove(i);
+                    i = text.LastIndexOf('{');
+                }
             }
 
             i = text.IndexOf('@');
             while (i >= 0)
             {
-                text = text.Remove(i, 1).Insert(i + 1, "\u00b2").Insert(i, "\u00b3");
+                text = text.Remove(i, 1);
                 i = text.IndexOf('@');
             }
 

@@ -159,7 +159,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Writers.HT
             return text;
          }
          int pos = text.LastIndexOf('{');
-         while (pos > 0)
+         while (pos >= 0)
          {
             int end = text.IndexOf('}', pos);
             if (end > pos)
@@ -179,7 +179,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Writers.HT
          pos = text.IndexOf('@');
          while (pos >= 0)
          {
-            text = text.Remove(pos, 1).Insert(pos + 1, @"</span>").Insert(pos, @"<span style=""font-family:symbol"">");
+            text = text.Remove(pos, 1).Insert(Math.Min(pos + 1, text.Length - 1), @"</span>").Insert(pos, @"<span style=""font-family:symbol"">");
             pos = text.IndexOf('@');
          }
          return text;
