@@ -4,6 +4,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation;
+using Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Writers.HTML;
+using Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Writers.HTML.Constructors;
 using Xunit;
 using Document = Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Document;
 
@@ -159,6 +161,12 @@ public class HtmlBuilderTests
         }
         Assert.Contains("span.own_rule", page);
         Assert.DoesNotContain("status_message_true", page);
+
+        var writer = new HTMLWriter(System.Text.Encoding.UTF8);
+        using (new HeadJavaScript(writer, "chart.js"))
+        {
+        }
+        Assert.Contains("src=\"chart.js\"", writer.ToString());
     }
 
     [WpfFact]

@@ -7,7 +7,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Writers.HT
       {
          writer.AddAttribute("type", type);
          writer.AddAttribute("language", language);
-         writer.AddAttribute("source", source);
+         writer.AddAttribute("src", source);
          BeginTag("script");
       }
    }
