@@ -149,7 +149,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Axis AxisY { get; private set; }
     }
 
-    public class Chart
+    public class Chart : IDisposable
     {
         private const int Margin = 40;
 
@@ -240,6 +240,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 }
                 image.Save(imageFileName, format);
             }
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

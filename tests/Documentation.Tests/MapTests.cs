@@ -64,6 +64,13 @@ public class MapTests
         HashSet<int> colours = ImageColours(map);
 
         Assert.All(map.PositiveValuesColors, colour => Assert.Contains(Rgb(colour), colours));
+
+        var grid = new DocumentMap(UnitType.UT_Length, DisplayUnitType.DUT_METERS);
+        for (int n = 0; n < 45 * 45; n++)
+            grid.AddPoint(n % 45, n / 45, n % 45);
+        grid.DefineContour(new List<int> { 0, 44, 45 * 45 - 1, 45 * 44 });
+        colours = ImageColours(grid);
+        Assert.All(grid.PositiveValuesColors, colour => Assert.Contains(Rgb(colour), colours));
     }
 
     [Fact]
