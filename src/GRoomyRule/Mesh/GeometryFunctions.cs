@@ -350,7 +350,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
                 cos = vec1.DotProduct2D(vec2) / (l1 * l2);
             }
 
-            double result = Math.Acos(cos);
+            double result = Math.Acos(Math.Max(-1.0, Math.Min(1.0, cos)));
             if (repairCW && pseudoCross < 0)
             {
                 return Math.PI * 2 - result;

@@ -91,8 +91,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
             }
          }
 
-         int begin = (int)(min / d) + 1;
-         int end = (int)(max / d) + 1;
+         int begin = (int)System.Math.Floor(min / d) + 1;
+         int end = (int)System.Math.Floor(max / d) + 1;
 
          for (int i = begin; i < end; i++)
          {
