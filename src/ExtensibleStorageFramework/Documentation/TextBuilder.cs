@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
         internal TextWriter writer;
         private List<string> _Pages = new List<string>();
 
-        private string P(string text)
+        private string PrepareText(string text)
         {
             if (String.IsNullOrEmpty(text)) return text;
 
@@ -50,19 +50,19 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
             return text;
         }
 
-        private string S(string text)
+        private string PrepareTextOrEmpty(string text)
         {
-            return text == null ? "" : P(text);
+            return text == null ? "" : PrepareText(text);
         }
 
-        private string ST(string text)
+        private string PrepareTextWithTab(string text)
         {
-            return (text == null || text == "") ? "" : P(text) + "\t";
+            return (text == null || text == "") ? "" : PrepareText(text) + "\t";
         }
 
-        private string TST(string text)
+        private string PrepareTextBetweenTabs(string text)
         {
-            return (text == null || text == "") ? "" : "\t" + P(text) + "\t";
+            return (text == null || text == "") ? "" : "\t" + PrepareText(text) + "\t";
         }
 
         /// <inheritdoc />
@@ -265,7 +265,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
 
             AddLineBreak();
 
-            this.writer.WriteLine(S(title.Text));
+            this.writer.WriteLine(PrepareTextOrEmpty(title.Text));
         }
 
         private void AddText(DocumentText text, DetailLevel detailLevel)
@@ -273,7 +273,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
             if (!text.IsVisible(detailLevel))
                 return;
 
-            writer.Write(ST(text.Text));
+            writer.Write(PrepareTextWithTab(text.Text));
 
             if (text.AddLineBreak)
                 AddLineBreak();
@@ -289,7 +289,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
             else if (value.Value is DocumentAnchorReference)
                 AddAnchorReference(value.Value as DocumentAnchorReference, detailLevel);
             else
-                writer.Write(S(value.Value.ToString()));
+                writer.Write(PrepareTextOrEmpty(value.Value.ToString()));
 
             if (value.AddLineBreak)
                 writer.WriteLine();
@@ -302,7 +302,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
 
             // Name
 
-            writer.Write(ST(value.GetNameWithPostfix()));
+            writer.Write(PrepareTextWithTab(value.GetNameWithPostfix()));
 
             // Value
 
@@ -319,7 +319,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
 
             // Name
 
-            writer.Write(ST(value.GetNameWithPostfix()));
+            writer.Write(PrepareTextWithTab(value.GetNameWithPostfix()));
 
             // Value
 
@@ -327,7 +327,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
 
             // Unit, Description, Note
 
-            writer.Write(TST(value.Unit) + ST(value.Description) + ST(value.Note));
+            writer.Write(PrepareTextBetweenTabs(value.Unit) + PrepareTextWithTab(value.Description) + PrepareTextWithTab(value.Note));
 
             AddLineBreak();
         }
@@ -339,15 +339,15 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
 
             // Name
 
-            writer.Write(ST(value.GetNameWithPostfix()));
+            writer.Write(PrepareTextWithTab(value.GetNameWithPostfix()));
 
             // Status
 
-            writer.Write(ST(value.Condition));
+            writer.Write(PrepareTextWithTab(value.Condition));
 
             // Message
 
-            writer.Write(ST(value.Message));
+            writer.Write(PrepareTextWithTab(value.Message));
 
             // Value
 
@@ -362,7 +362,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
             if (!anchor.IsVisible(detailLevel))
                 return;
 
-            writer.Write(S(anchor.Text));
+            writer.Write(PrepareTextOrEmpty(anchor.Text));
         }
 
         private void AddAnchorReference(DocumentAnchorReference reference, DetailLevel detailLevel)
@@ -372,7 +372,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
 
             // Reference based on anchor text.
 
-            writer.Write(S(reference.Text));
+            writer.Write(PrepareTextOrEmpty(reference.Text));
         }
 
         private void AddTable(DocumentTable docTable, DetailLevel detailLevel)
