@@ -65,18 +65,17 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
          Reversed = false;
       }
 
-      internal void SetLabels(List<List<double>> values, UnitType unitType, DisplayUnitType dispUnitType, Autodesk.Revit.DB.Document document, double d)
+      internal void SetLabels(List<List<double>> values, UnitType unitType, DisplayUnitType dispUnitType, Autodesk.Revit.DB.Document document, double step)
       {
          double min = 0;
          double max = 0;
 
          bool first = false;
 
-         foreach (List<double> xvals in values)
+         foreach (List<double> seriesValues in values)
          {
-            foreach (double xval in xvals)
+            foreach (double x in seriesValues)
             {
-               double x = xval;
                if (first)
                {
                   min = System.Math.Min(x, min);
@@ -91,14 +90,14 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
             }
          }
 
-         int begin = (int)System.Math.Floor(min / d) + 1;
-         int end = (int)System.Math.Floor(max / d) + 1;
+         int begin = (int)System.Math.Floor(min / step) + 1;
+         int end = (int)System.Math.Floor(max / step) + 1;
 
          for (int i = begin; i < end; i++)
          {
-            double posX = i * d;
-            var intValue = UnitUtils.ConvertToInternalUnits(posX, dispUnitType);
-            Labels.Add(new DocumentDiagramAxisLabel(posX, UnitFormatUtils.FormatValueToString(document.GetUnits(), unitType, intValue, false, false)));
+            double position = i * step;
+            var intValue = UnitUtils.ConvertToInternalUnits(position, dispUnitType);
+            Labels.Add(new DocumentDiagramAxisLabel(position, UnitFormatUtils.FormatValueToString(document.GetUnits(), unitType, intValue, false, false)));
          }
       }
 

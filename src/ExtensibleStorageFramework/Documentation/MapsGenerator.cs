@@ -20,8 +20,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
 
 
 
-         List<ColorRangeMapItem> foo = new List<ColorRangeMapItem>();
-         List<ColorRangeMapItem> foosub = new List<ColorRangeMapItem>();
+         List<ColorRangeMapItem> items = new List<ColorRangeMapItem>();
+         List<ColorRangeMapItem> subItems = new List<ColorRangeMapItem>();
          List<Color> newcol = new List<Color>();
 
          if (Math.Abs(zmin - zmax) < 1E-15)
@@ -29,14 +29,14 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                Values.Clear();
                Values.Add(zmin);
                Values.Add(zmax);
-                    foo = new List<ColorRangeMapItem>();
+                    items = new List<ColorRangeMapItem>();
                ColorRangeMapItem crmp = new ColorRangeMapItem();
-               List<XYZ> Coutour = new List<XYZ>();
+               List<XYZ> contour = new List<XYZ>();
                foreach(int i in MainPolygon)
                {
-                  Coutour.Add(PointValTab[i]);
+                  contour.Add(PointValTab[i]);
                }
-               crmp.Contour = Coutour;
+               crmp.Contour = contour;
 
                if(zmin <1E-15)
                {
@@ -55,8 +55,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                LegendColors.Add(crmp.AssignedColor);
                crmp.MaxValue = zmax;
                crmp.MinValue = zmin;
-               foo.Add(crmp);
-               return foo;
+               items.Add(crmp);
+               return items;
             }
 
 
@@ -66,7 +66,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
               if(zmax>0)
               {
                newcol.AddRange(ColorPlus);
-               foo = DrawMapOfRange(PointValTab, polys, zmin, zmax, newcol,Values);
+               items = DrawMapOfRange(PointValTab, polys, zmin, zmax, newcol,Values);
                LegendColors.Clear();
                LegendColors.AddRange(newcol);
 
@@ -75,7 +75,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
               {
                newcol.AddRange(ColorMinus);
                newcol.Reverse();
-               foo = DrawMapOfRange(PointValTab, polys, zmin, zmax, newcol,Values);
+               items = DrawMapOfRange(PointValTab, polys, zmin, zmax, newcol,Values);
                LegendColors.Clear();
                LegendColors.AddRange(newcol);
 
@@ -89,11 +89,11 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                   List<double> newvals = new List<double>();
                   if (count > 0)
                   {
-                     foo = DrawMapOfRange(PointValTab , polys, 0, zmax, ColorPlus, newvals);
+                     items = DrawMapOfRange(PointValTab , polys, 0, zmax, ColorPlus, newvals);
                   }
                   else
                   {
-                     foo = DrawMapOfRange(PointValTab, polys, zmin, zmax, ColorPlus, newvals);
+                     items = DrawMapOfRange(PointValTab, polys, zmin, zmax, ColorPlus, newvals);
                   }
                   List<Color> subcol = new List<Color>();
                   for (int j = 0; j < count; j++)
@@ -102,7 +102,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                   }
                   if (subcol.Count > 0)
                   {
-                     foosub = DrawMapOfRange(PointValTab, polys, 0, zmin, subcol,Values);
+                     subItems = DrawMapOfRange(PointValTab, polys, 0, zmin, subcol,Values);
                   }
                   if (subcol.Count > 0)
                   {
@@ -119,7 +119,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                      }
 
                   }
-                  foo.AddRange(foosub);
+                  items.AddRange(subItems);
                   subcol.Reverse();
 
                   LegendColors.Clear();
@@ -139,18 +139,18 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                   }
                   if (subcol.Count > 0)
                   {
-                     foosub = DrawMapOfRange(PointValTab, polys, 0, zmax, subcol, newvalssub);
+                     subItems = DrawMapOfRange(PointValTab, polys, 0, zmax, subcol, newvalssub);
                   }
 
                   if (count > 0)
                   {
-                     foo = DrawMapOfRange(PointValTab, polys, 0, zmin, ColorMinus,Values);
+                     items = DrawMapOfRange(PointValTab, polys, 0, zmin, ColorMinus,Values);
                   }
                   else
                   {
-                     foo = DrawMapOfRange(PointValTab, polys, zmax, zmin, ColorMinus, Values);
+                     items = DrawMapOfRange(PointValTab, polys, zmax, zmin, ColorMinus, Values);
                   }
-                  foo.AddRange(foosub);
+                  items.AddRange(subItems);
                   if (subcol.Count > 0)
                   {
                      if (zmax > 0)
@@ -179,13 +179,13 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                }
 
             }
-         return foo;
+         return items;
       }
 
 
       private static List<ColorRangeMapItem> DrawMapOfRange(List<XYZ> PointValTab, List<List<int>> polys, double zmin, double zmax, List<Color> Clrs,List<double> Values)
       {
-         List<ColorRangeMapItem> foo = new List<ColorRangeMapItem>();
+         List<ColorRangeMapItem> items = new List<ColorRangeMapItem>();
          List<double> tabVals = new List<double>();
          List<XYZ> newtab = new List<XYZ>();
          double delta = (zmax - zmin) / (Clrs.Count);
@@ -230,12 +230,12 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                      contourRange.AssignedColor = Clrs[i];
                      contourRange.MaxValue = z2;
                      contourRange.MinValue = z1;
-                     foo.Add(contourRange);
+                     items.Add(contourRange);
                   }
                }
             }
          }
-         return foo;
+         return items;
       }
 
 

@@ -91,7 +91,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
         /// <summary>
         /// parent triangles of this
         /// </summary>
-        List<MeshTriangle> _ParentTraingles = null;
+        List<MeshTriangle> _ParentTriangles = null;
 
         /// <summary>
         /// Bool which is true, if this triangle is branched
@@ -107,7 +107,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
             this.Nodes = new MeshNode[3] ;
             this._Edges = new MeshEdge[3] ;
             this._ChildTriangles = new List<MeshTriangle>();
-            this._ParentTraingles = new List<MeshTriangle>();
+            this._ParentTriangles = new List<MeshTriangle>();
             this._Mesh = mesh;
         }
 
@@ -127,7 +127,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
             this.Nodes = new MeshNode[3] { node1, node2, node3};
             this._Edges = new MeshEdge[3] {ed1, ed2, ed3 };
             this._ChildTriangles = new List<MeshTriangle>();
-            this._ParentTraingles = new List<MeshTriangle>();
+            this._ParentTriangles = new List<MeshTriangle>();
             if (add2Edges)
             {
                 foreach (MeshEdge ed in this._Edges)
@@ -145,7 +145,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
         {
             this._IsBranch = true;
             this._ChildTriangles.Add(trian);
-            trian._ParentTraingles.Add(this);
+            trian._ParentTriangles.Add(this);
         }
 
         /// <summary>
