@@ -26,7 +26,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
          {
             if (section is DocumentSection)
             {
-               BuildTableContent(section as DocumentSection, Body, level);
+               BuildTableContent(section, Body, level);
             }
          }
       }

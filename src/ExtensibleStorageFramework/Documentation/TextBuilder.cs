@@ -99,14 +99,13 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
 
         protected virtual string SaveDocument(string path)
         {
-            string path2 = path;
-            if (!path2.EndsWith("." + GetExtension()))
+            if (!path.EndsWith("." + GetExtension()))
             {
-                path2 = path2 + "." + GetExtension();
+                path = path + "." + GetExtension();
             }
             var output = writer.ToString();
-            File.WriteAllText(path2, output, writer.Encoding);
-            return path2;
+            File.WriteAllText(path, output, writer.Encoding);
+            return path;
         }
 
         public override string GetExtension()

@@ -162,7 +162,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
         public static int InSideLineXY(XYZ pt1Line, XYZ pt2Line, XYZ Pt)
         {
             double hyAlpha = AngleAlpha(pt1Line, pt2Line);
-            XYZ ptTemp = new XYZ();
             XYZ PtU = new XYZ(Pt.X - pt1Line.X, Pt.Y - pt1Line.Y, pt1Line.Z);
             hyAlpha = -hyAlpha;
             double hyCos = Math.Cos(hyAlpha);

@@ -21,10 +21,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Writers.HT
       /// Characters encoding.
       /// </summary>
       private System.Text.Encoding encoding;
-      /// <summary>
-      /// The string writer to get content.
-      /// </summary>
-      private System.IO.StringWriter writer;
 
       public HTMLType Type { get; set; }
 
@@ -68,7 +64,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Writers.HT
       public HTMLWriter(Encoding encoding, HTMLType type = HTMLType.HTML)
          : base(new System.IO.StringWriter())
       {
-         this.writer = (InnerWriter as StringWriter);
          this.Type = type;
          this.encoding = encoding;
       }
@@ -132,7 +127,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Writers.HT
 
       public void CheckSequence(string sequenceId = "")
       {
-         if (LastId != null && sequenceId != null && LastId != null && sequenceId != LastId)
+         if (LastId != null && sequenceId != null && sequenceId != LastId)
          {
             StopSequence();
          }
