@@ -134,7 +134,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
                 }
                 else
                 {
-                    hyAlpha = hyY < -Epsilon ? -3.141592653589793 : 0;
+                    hyAlpha = hyY < -Epsilon ? -Math.PI : 0;
                 }
                 if (hyX < -Epsilon) hyAlpha = -hyAlpha;
             }
@@ -150,7 +150,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation.Mesh
                     }
                     else
                     {
-                        hyAlpha = (1.5707963267948966) * (hyX) / Math.Abs(hyX);
+                        hyAlpha = (Math.PI / 2) * (hyX) / Math.Abs(hyX);
                     }
                     if (hyY < -Epsilon) hyAlpha = -hyAlpha;
                 }
