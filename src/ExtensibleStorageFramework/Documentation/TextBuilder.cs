@@ -40,14 +40,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage.Framework.Documentation
                 }
             }
 
-            i = text.IndexOf('@');
-            while (i >= 0)
-            {
-                text = text.Remove(i, 1);
-                i = text.IndexOf('@');
-            }
-
-            return text;
+            return text.Replace("@", "");
         }
 
         private string PrepareTextOrEmpty(string text)
